@@ -1,0 +1,154 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+
+namespace DRAREVEL.RTFDilekce
+{
+    /// <summary>
+    /// The SQL Server twin of AccessOperations, over System.Data.SqlClient.
+    /// </summary>
+    public class SqlServerOperations : IDatabaseOperations, IDisposable
+    {
+        //CHECK FOR MULTIPLE DISPOSE CALLS
+        private bool _Disposed;
+
+        //CONNECTION STRING
+        private string _ConnectionString;
+
+        //CONNECTION OBJECT
+        private static SqlConnection _Conn ;
+        /// <summary>
+        /// True when another instance had already opened the static connection. Only the instance
+        /// that opened it (false here) disposes it, and that closes the connection for every other
+        /// instance still using it.
+        /// </summary>
+        private bool _ConnectionZatenVardi ;
+
+        //COMMAND OBJECT  
+        private SqlCommand _Cmd;
+
+        public SqlServerOperations(string ConnectionString)
+        {
+
+            _ConnectionString = ConnectionString;
+
+            //OPEN CONNECTION
+            //eğer daha önceden açık Connection varsa yeniden açma 
+            if (_Conn == null || _Conn.State != ConnectionState.Open)
+            {
+                _Conn =  new SqlConnection(_ConnectionString);
+                _Conn.Open();
+                _ConnectionZatenVardi = false;
+            }
+            else
+            {
+                _ConnectionZatenVardi = true;
+            }
+            //CREATE COMMAND OBJECT
+            _Cmd = _Conn.CreateCommand();
+
+            //DEFAULT _Cmd.CommandType 
+            _Cmd.CommandType = CommandType.Text;
+
+        }
+
+        public IDataParameter CreateParameter(string Name, object value)
+        {
+            return new SqlParameter(Name, value);
+        }
+
+        //good for SELECT operations
+        public IDataReader GetReader(string SQL, IDataParameter[] Parameters)
+        {
+            _Cmd.CommandText = SQL;
+
+            AddCommandParameters(Parameters);
+
+            return new SafeDataReader(_Cmd.ExecuteReader());
+
+        }
+
+        //good for INSERT/UPDATE/DELETE operations
+        public void Execute(string SQL, IDataParameter[] Parameters)
+        {
+            _Cmd.CommandText = SQL;
+
+            AddCommandParameters(Parameters);
+
+            _Cmd.ExecuteNonQuery();
+        }
+
+        //good for SQL Functions operations
+        public object ExecuteScalar(string SQL, IDataParameter[] Parameters)
+        {
+            _Cmd.CommandText = SQL;
+
+            AddCommandParameters(Parameters);
+
+            return _Cmd.ExecuteScalar();
+        }
+
+        private void AddCommandParameters(IDataParameter[] Parameters)
+        {
+            // The command object is reused across calls, so parameters from the previous query
+            // must be cleared or they would pile up.
+            _Cmd.Parameters.Clear();
+
+            //If Parameters are not null then add command parameters
+            if (Parameters != null)
+            {
+                // SqlClient binds parameters by their @names.
+                foreach (IDataParameter param in Parameters)
+                {
+                    _Cmd.Parameters.Add(param);
+                }
+            }
+        }
+
+        #region "IDisposable Support"
+
+        ~SqlServerOperations()
+        {
+            // From the finalizer the connection and command are not touched.
+            Dispose(false);
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected void Dispose(bool disposing)
+        {
+            //CHECK FOR MULTIPLE DISPOSE CALLS
+            if (!_Disposed)
+            {
+                //CHECK IF DISPOSING IS TRUE...
+                if (disposing)
+                {
+                    //DISPOSE _Conn OBJECT
+
+                    //eğer daha önceden bir yerden yaratılmamışsa bu script içinde 
+                    //dispose edilir
+                    if (!_ConnectionZatenVardi  && _Conn != null)
+                    {
+                        _Conn.Dispose();
+                    }
+
+                    //DISPOSE _Cmd OBJECT
+                    if (_Cmd != null)
+                    {
+                        _Cmd.Dispose();
+                    }
+
+
+                }
+
+                _Disposed = true;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,38 @@
+using System.Collections;
+using DRAREVEL.RTFDilekce;
+using Xunit;
+
+// The library keeps its settings in the static DatabaseFactory, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RTFDilekce.Tests
+{
+    public class ReportBuilderTests
+    {
+        // J5: values in and out through IReportBuilder, and the database settings reach DatabaseFactory.
+        [Fact]
+        public void DegerlerArayuzdenGirerVeCikar()
+        {
+            IReportBuilder rapor = new ReportBuilder();
+            rapor.AssignValues(1, 7, 3, "Başlık", "PDF", 2, "avukat", true, false);
+            Assert.Equal(VeritabaniTipleri.MSSQLServer, DatabaseFactory.VeritabaniTipi);
+            rapor.DBType = 2;
+            Assert.Equal(VeritabaniTipleri.MSAccess, DatabaseFactory.VeritabaniTipi);
+            rapor.ConnectionString = "Data Source=127.0.0.1,1;Initial Catalog=x";
+            Assert.Equal("Data Source=127.0.0.1,1;Initial Catalog=x", DatabaseFactory.ConnectionString);
+
+            rapor.SetDocumentVariable("Borclu", "Ayşe");
+            rapor.SetDocumentVariable("Borclu", "Ali");
+            rapor.SetDocumentVariable("FoyNo", 12);
+            rapor.SetDocumentVariable("Bos", null);
+            rapor.AddFormattedDocVariable("Adres", "Satır 1\nSatır 2");
+
+            Assert.Equal("Ali", rapor.GetDocumentVariable("Borclu"));
+            Assert.Equal("12", rapor.GetDocumentVariable("FoyNo"));
+            Assert.Equal("", rapor.GetDocumentVariable("Bos"));
+            Assert.Equal("", rapor.GetDocumentVariable("Yok"));
+            Assert.Equal(4, rapor.DocumentVariables.Count);
+            Assert.Throws<System.ArgumentException>(() => rapor.AddFormattedDocVariable("Borclu", "x"));
+        }
+    }
+}
