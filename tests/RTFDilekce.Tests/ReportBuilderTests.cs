@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using DRAREVEL.RTFDilekce;
 using Xunit;
 
@@ -33,6 +34,21 @@ namespace RTFDilekce.Tests
             Assert.Equal("", rapor.GetDocumentVariable("Yok"));
             Assert.Equal(4, rapor.DocumentVariables.Count);
             Assert.Throws<System.ArgumentException>(() => rapor.AddFormattedDocVariable("Borclu", "x"));
+        }
+    
+        // J4: every variable the template asks for with its first argument; SerbestSaha only with
+        // "-1", and then its text.
+        [Fact]
+        public void SablonunDegiskenleriToplanir()
+        {
+            IReportBuilder rapor = new ReportBuilder();
+            rapor.ReportBody = Sablonlar.Dilekce;
+            rapor.KullaniciRaporParametreleriniHazirla();
+
+            Assert.Equal(new[] { "Adres", "Borclu", "IcraMudurlugu", "SerbestSaha1", "Tablo" }, rapor.DocumentVariablesKeys.OrderBy(k => k).ToArray());
+            Assert.Equal("19", rapor.GetDocumentVariable("IcraMudurlugu"));
+            Assert.Equal("40", rapor.GetDocumentVariable("Borclu"));
+            Assert.Equal("Ödeme emri", rapor.GetDocumentVariable("SerbestSaha1"));
         }
     }
 }
