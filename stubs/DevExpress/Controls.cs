@@ -116,7 +116,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int FocusedRowHandle
         {
             get { DataGridViewRow row = _GridControl.Grid.CurrentRow; return row == null ? GridControl.InvalidRowHandle : row.Index; }
-            set { if (value >= 0 && value < _GridControl.Grid.Rows.Count) _GridControl.Grid.CurrentCell = _GridControl.Grid.Rows[value].Cells[0]; }
+            set { _GridControl.Grid.CurrentCell = value >= 0 && value < _GridControl.Grid.Rows.Count ? _GridControl.Grid.Rows[value].Cells[0] : null; }
         }
 
         public int RowCount { get { return _GridControl.Grid.Rows.Count; } }

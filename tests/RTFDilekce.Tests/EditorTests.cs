@@ -13,7 +13,7 @@ namespace RTFDilekce.Tests
     public class EditorTests
     {
         /// <summary>The host's steps before ShowReport: collect the keys, then fill them.</summary>
-        private static IReportBuilder DoluRapor()
+        internal static IReportBuilder DoluRapor()
         {
             IReportBuilder rapor = new ReportBuilder();
             rapor.AssignValues(2, 7, 3, "İhtarname", "", 1, "avukat", true, false);
