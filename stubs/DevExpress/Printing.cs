@@ -55,18 +55,20 @@ namespace DevExpress.XtraPrinting
                     document.BeginPrint += (s, e) => next = 0;
                     document.PrintPage += (s, e) =>
                     {
-                        float y = e.MarginBounds.Top;
+                        float y = e.MarginBounds.Top, height = font.GetHeight(e.Graphics);
                         while (next < lines.Count)
                         {
                             string[] cells = lines[next];
                             if (cells.Length == 1 && cells[0] == "\f") { next++; break; }
-                            float width = e.MarginBounds.Width / (float)cells.Length, height = 0;
+                            float width = e.MarginBounds.Width / (float)cells.Length;
+                            List<string>[] wrapped = cells.Select(c => Wrap(e.Graphics, font, c, width)).ToArray();
+                            int rows = wrapped.Max(w => w.Count);
+                            if (y + rows * height > e.MarginBounds.Bottom && y > e.MarginBounds.Top) break;
+                            // DrawString into a layout rectangle prints nothing under Mono, so each line goes to a point
                             for (int c = 0; c < cells.Length; c++)
-                                height = Math.Max(height, e.Graphics.MeasureString(cells[c], font, (int)width).Height);
-                            if (y + height > e.MarginBounds.Bottom && y > e.MarginBounds.Top) break;
-                            for (int c = 0; c < cells.Length; c++)
-                                e.Graphics.DrawString(cells[c], font, Brushes.Black, new RectangleF(e.MarginBounds.Left + c * width, y, width, height));
-                            y += height;
+                                for (int r = 0; r < wrapped[c].Count; r++)
+                                    e.Graphics.DrawString(wrapped[c][r], font, Brushes.Black, e.MarginBounds.Left + c * width, y + r * height);
+                            y += rows * height;
                             next++;
                         }
                         e.HasMorePages = next < lines.Count;
@@ -74,6 +76,28 @@ namespace DevExpress.XtraPrinting
                     document.Print();
                 }
             }
+        }
+
+        /// <summary>The lines of a text that fit a width, broken between words.</summary>
+        private static List<string> Wrap(Graphics graphics, Font font, string text, float width)
+        {
+            List<string> lines = new List<string>();
+            foreach (string paragraph in text.Split('\n'))
+            {
+                string line = "";
+                foreach (string word in paragraph.Split(' '))
+                {
+                    string longer = line.Length == 0 ? word : line + " " + word;
+                    if (line.Length > 0 && graphics.MeasureString(longer, font).Width > width)
+                    {
+                        lines.Add(line);
+                        longer = word;
+                    }
+                    line = longer;
+                }
+                lines.Add(line);
+            }
+            return lines;
         }
 
         private static List<string[]> Lines(DocStore store)
