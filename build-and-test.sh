@@ -1,10 +1,21 @@
 #!/usr/bin/env bash
-# Builds the solution and runs every test under Mono (a virtual X display for the forms).
+# Builds the solution and runs every test under Mono (a virtual X display for the forms, cupsd with a
+# PDF queue for printing; a cupsd this script starts is stopped at the end).
 # Ends with "P passed, F failed"; exits non-zero when the build or a test fails.
 set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build RTFDilekce.sln -nologo -v q -clp:ErrorsOnly || exit 1
+# the printer of the printing test: a CUPS queue named PDF that writes PDFs into ~/PDF
+cupsd_pid=""
+if ! lpstat -r 2>/dev/null | grep -q "scheduler is running"; then
+  setsid /usr/sbin/cupsd -f >/dev/null 2>&1 &
+  cupsd_pid=$!
+  for i in $(seq 1 50); do lpstat -r 2>/dev/null | grep -q "scheduler is running" && break; sleep 0.2; done
+fi
+lpstat -p PDF >/dev/null 2>&1 || lpadmin -p PDF -v cups-pdf:/ -E -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
+lpadmin -d PDF 2>/dev/null
+trap '[ -n "$cupsd_pid" ] && kill "$cupsd_pid"' EXIT
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 log=$(mktemp)
 xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \

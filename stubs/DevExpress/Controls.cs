@@ -119,8 +119,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             set { _GridControl.Grid.CurrentCell = value >= 0 && value < _GridControl.Grid.Rows.Count ? _GridControl.Grid.Rows[value].Cells[0] : null; }
         }
 
-        public int RowCount { get { return _GridControl.Grid.Rows.Count; } }
-
         public object GetRow(int rowHandle)
         {
             return rowHandle >= 0 && rowHandle < _GridControl.Grid.Rows.Count ? _GridControl.Grid.Rows[rowHandle].Tag : null;

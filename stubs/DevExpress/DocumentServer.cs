@@ -48,14 +48,12 @@ namespace DevExpress.XtraRichEdit
 
         public string RtfText { get { return _Document.RtfText; } set { _Document.RtfText = value; } }
 
-        public void LoadDocument(Stream stream, DocumentFormat format)
+        public void LoadDocumentTemplate(Stream stream, DocumentFormat format)
         {
             string content = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
             if (format == DocumentFormat.Rtf) RtfText = content;
             else Text = content;
         }
-
-        public void LoadDocumentTemplate(Stream stream, DocumentFormat format) { LoadDocument(stream, format); }
 
         public MailMergeOptions CreateMailMergeOptions() { return new MailMergeOptions(); }
 

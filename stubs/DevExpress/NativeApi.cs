@@ -63,8 +63,6 @@ namespace DevExpress.XtraRichEdit.API.Native
             return InsertText(pos, (text ?? "").Replace("\r", " ").Replace("\n", " "));
         }
 
-        public DocumentRange AppendText(string text) { return InsertText(Range.End, text); }
-
         public Paragraph AppendParagraph()
         {
             DocPara last = Store.Locate(Store.Length - 1, out int off);
@@ -129,7 +127,6 @@ namespace DevExpress.XtraRichEdit.API.Native
         internal readonly DocPara Para;
         internal Paragraph(SubDocument doc, DocPara para) { _Doc = doc; Para = para; }
         public DocumentRange Range { get { int s = _Doc.Store.StartOf(Para); return new DocumentRange(_Doc, s, s + Para.Length); } }
-        public ParagraphAlignment Alignment { get { return Para.Alignment; } set { Para.Alignment = value; } }
     }
 
     public class CharacterProperties
@@ -151,7 +148,6 @@ namespace DevExpress.XtraRichEdit.API.Native
         public float? FontSize { get { return First?.FontSize; } set { if (value.HasValue) _Store.ForRuns(_Start, _End, r => r.FontSize = value.Value); } }
         public string FontName { get { return First?.FontName; } set { if (value != null) _Store.ForRuns(_Start, _End, r => r.FontName = value); } }
         public bool? Bold { get { return First?.Bold; } set { if (value.HasValue) _Store.ForRuns(_Start, _End, r => r.Bold = value.Value); } }
-        public bool? Italic { get { return First?.Italic; } set { if (value.HasValue) _Store.ForRuns(_Start, _End, r => r.Italic = value.Value); } }
         public UnderlineType? Underline
         {
             get { DocRun f = First; return f == null ? (UnderlineType?)null : f.Underline ? UnderlineType.Single : UnderlineType.None; }
@@ -237,7 +233,6 @@ namespace DevExpress.XtraRichEdit.API.Native
         /// <summary>A new row after the last one, with the last row's cells and widths, empty.</summary>
         public TableRow Append() { return Insert(Rows.Count, Rows[Rows.Count - 1]); }
         public TableRow InsertBefore(int rowIndex) { return Insert(rowIndex, Rows[rowIndex]); }
-        public TableRow InsertAfter(int rowIndex) { return Insert(rowIndex + 1, Rows[rowIndex]); }
 
         private TableRow Insert(int index, DocRow like)
         {
