@@ -72,15 +72,15 @@ namespace DevExpress.XtraRichEdit.Model
     {
         private readonly ParagraphStyleCollection _ParagraphStyles = new ParagraphStyleCollection { new ParagraphStyle() };
         private readonly PieceTable _PieceTable;
-        private readonly Section _Section;
+        private readonly IndexedList<SectionIndex, Section> _Sections = new IndexedList<SectionIndex, Section>(i => (int)i);
 
         internal DocumentModel(DocStore store)
         {
             _PieceTable = new PieceTable(store, _ParagraphStyles.DefaultItem);
-            _Section = new Section(store, _PieceTable.Paragraphs.Count);
+            _Sections.Items.Add(new Section(store, _PieceTable.Paragraphs.Count));
         }
 
-        public IndexedList<SectionIndex, Section> Sections { get { IndexedList<SectionIndex, Section> l = new IndexedList<SectionIndex, Section>(i => (int)i); l.Items.Add(_Section); return l; } }
+        public IndexedList<SectionIndex, Section> Sections { get { return _Sections; } }
         public ParagraphStyleCollection ParagraphStyles { get { return _ParagraphStyles; } }
         public PieceTable ActivePieceTable { get { return _PieceTable; } }
     }
