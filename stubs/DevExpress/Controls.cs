@@ -387,9 +387,11 @@ namespace DevExpress.XtraRichEdit
                     int resultEnd = p.Runs.FindIndex(r, x => x.Kind == RunKind.FieldResultEnd);
                     if (codeEnd > 0 && resultEnd > codeEnd && p.Runs.Skip(codeEnd).Take(resultEnd - codeEnd).All(x => x.Kind != RunKind.Text || x.Text.Length == 0))
                     {
-                        // no result yet: the code is shown in braces and the caret stays before the field
+                        // no result yet: the code is shown in braces; "{" stands for the field's start, each
+                        // code character for itself and "}" for the code's end, so a caret there is inside
                         string code = string.Concat(p.Runs.Skip(r + 1).Take(codeEnd - r - 1).Select(x => x.Text));
-                        foreach (char ch in "{" + code + "}") { sb.Append(ch); positions.Add(pos); }
+                        sb.Append("{" + code + "}");
+                        for (int i = 0; i <= code.Length + 1; i++) positions.Add(pos + i);
                         pos += p.Runs.Skip(r).Take(resultEnd - r + 1).Sum(x => x.Length);
                         r = resultEnd;
                         continue;
@@ -422,10 +424,12 @@ namespace DevExpress.XtraRichEdit
         {
             e.Handled = true;
             char ch = e.KeyChar;
+            // a field's marks stay, and a field's code holds no paragraph mark
+            List<int[]> fields = _Document.Store.FieldMarks();
             if (ch == '\b')
-                Edit(() => { if (_Document.Caret > 0) _Document.Store.DeleteChar(--_Document.Caret); });
+                Edit(() => { if (_Document.Caret > 0 && !fields.Any(f => f.Contains(_Document.Caret - 1))) _Document.Store.DeleteChar(--_Document.Caret); });
             else if (ch == '\r' || ch >= ' ' || ch == '\t')
-                Edit(() => _Document.Caret += _Document.Store.InsertText(_Document.Caret, ch == '\r' ? "\n" : ch.ToString()));
+                Edit(() => { if (ch != '\r' || !fields.Any(f => f[0] < _Document.Caret && _Document.Caret <= f[1])) _Document.Caret += _Document.Store.InsertText(_Document.Caret, ch == '\r' ? "\n" : ch.ToString()); });
         }
 
         protected override void Dispose(bool disposing)

@@ -314,13 +314,15 @@ namespace DevExpress.XtraRichEdit.API.Native
         public int Count { get { return Items.Count; } }
         public Field this[int index] { get { return Items[index]; } }
 
-        /// <summary>A field with this code and an empty result at a position.</summary>
+        /// <summary>A field with this code and an empty result at a position; a caret there goes after it.</summary>
         public Field Add(DocumentPosition pos, string code)
         {
             int off;
             DocPara p = _Doc.Store.Locate(pos.Pos, out off);
             DocRun look = _Doc.Store.StyleAt(p, off);
             _Doc.Store.InsertRuns(pos.Pos, new[] { look.Copy(RunKind.FieldStart, ""), look.Copy(RunKind.Text, code), look.Copy(RunKind.FieldCodeEnd, ""), look.Copy(RunKind.FieldResultEnd, "") });
+            Document document = _Doc as Document;
+            if (document != null && document.Caret >= pos.Pos) document.Caret += code.Length + 3;
             return new Field(_Doc, new[] { pos.Pos, pos.Pos + 1 + code.Length, pos.Pos + 2 + code.Length });
         }
 
