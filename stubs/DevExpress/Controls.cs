@@ -15,8 +15,8 @@ using DevExpress.XtraRichEdit.Internal;
 
 namespace DevExpress.Utils
 {
-    public enum HorzAlignment { Default, Near, Center, Far }
-    public enum DefaultBoolean { True, False, Default }
+    public enum HorzAlignment { Center }
+    public enum DefaultBoolean { False }
 
     public class TextOptions
     {
@@ -102,7 +102,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             _Columns.Changed = () => { if (_GridControl != null) _GridControl.Fill(); };
         }
 
-        public GridControl GridControl { get { return _GridControl; } set { _GridControl = value; value.MainView = this; } }
+        public GridControl GridControl { set { _GridControl = value; value.MainView = this; } }
         public GridColumnCollection Columns { get { return _Columns; } }
         public GridOptionsCustomization OptionsCustomization { get; private set; }
         public GridOptionsView OptionsView { get; private set; }
@@ -127,7 +127,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public void ShowFindPanel() { _GridControl.FindPanel.Visible = true; }
 
         /// <summary>The find panel's text; rows whose columns do not contain it are not shown.</summary>
-        public string FindFilterText { get { return _GridControl.FindPanel.Text; } set { _GridControl.FindPanel.Text = value; } }
+        public string FindFilterText { set { _GridControl.FindPanel.Text = value; } }
     }
 }
 
@@ -200,23 +200,15 @@ namespace DevExpress.XtraTreeList
 {
     public class VirtualTreeGetChildNodesInfo
     {
-        internal VirtualTreeGetChildNodesInfo(object node) { Node = node; }
-        public object Node { get; private set; }
         public IList Children { get; set; }
     }
 
     public class VirtualTreeGetCellValueInfo
     {
-        internal VirtualTreeGetCellValueInfo(object node) { Node = node; }
-        public object Node { get; private set; }
         public object CellData { get; set; }
     }
 
-    public class VirtualTreeSetCellValueInfo
-    {
-        public object Node { get; set; }
-        public object NewCellData { get; set; }
-    }
+    public class VirtualTreeSetCellValueInfo { }
 
     public class FocusedNodeChangedEventArgs : EventArgs
     {
@@ -235,8 +227,6 @@ namespace DevExpress.XtraTreeList
             void VirtualTreeSetCellValue(VirtualTreeSetCellValueInfo info);
         }
 
-        private object _DataSource;
-
         public TreeList()
         {
             HideSelection = false;
@@ -246,29 +236,27 @@ namespace DevExpress.XtraTreeList
         /// <summary>The root object; its children are the top nodes.</summary>
         public object DataSource
         {
-            get { return _DataSource; }
             set
             {
-                _DataSource = value;
                 Nodes.Clear();
                 AddChildren(Nodes, value as IVirtualTreeListData);
                 ExpandAll();
             }
         }
 
-        public TreeNode FocusedNode { get { return SelectedNode; } set { SelectedNode = value; } }
+        public TreeNode FocusedNode { set { SelectedNode = value; } }
         public event FocusedNodeChangedEventHandler FocusedNodeChanged;
         public object GetDataRecordByNode(TreeNode node) { return node == null ? null : node.Tag; }
 
         private static void AddChildren(TreeNodeCollection nodes, IVirtualTreeListData data)
         {
             if (data == null) return;
-            VirtualTreeGetChildNodesInfo children = new VirtualTreeGetChildNodesInfo(data);
+            VirtualTreeGetChildNodesInfo children = new VirtualTreeGetChildNodesInfo();
             data.VirtualTreeGetChildNodes(children);
             if (children.Children == null) return;
             foreach (object child in children.Children)
             {
-                VirtualTreeGetCellValueInfo cell = new VirtualTreeGetCellValueInfo(child);
+                VirtualTreeGetCellValueInfo cell = new VirtualTreeGetCellValueInfo();
                 IVirtualTreeListData childData = child as IVirtualTreeListData;
                 if (childData != null) childData.VirtualTreeGetCellValue(cell);
                 TreeNode node = nodes.Add(Convert.ToString(cell.CellData));

@@ -11,7 +11,7 @@ using DevExpress.XtraRichEdit.Internal;
 
 namespace DevExpress.XtraRichEdit
 {
-    public enum DocumentFormat { Undefined, PlainText, Rtf }
+    public enum DocumentFormat { Rtf }
 
     public class MailMergeOptions
     {
@@ -50,9 +50,7 @@ namespace DevExpress.XtraRichEdit
 
         public void LoadDocumentTemplate(Stream stream, DocumentFormat format)
         {
-            string content = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
-            if (format == DocumentFormat.Rtf) RtfText = content;
-            else Text = content;
+            RtfText = new StreamReader(stream, Encoding.UTF8).ReadToEnd();
         }
 
         public MailMergeOptions CreateMailMergeOptions() { return new MailMergeOptions(); }
@@ -119,5 +117,5 @@ namespace DevExpress.XtraRichEdit
 
 namespace DevExpress.XtraRichEdit.API.Native
 {
-    public enum MergeMode { NewParagraph, NewSection, JoinTables }
+    public enum MergeMode { NewSection }
 }

@@ -23,7 +23,6 @@ namespace DevExpress.XtraRichEdit.Model
         public static explicit operator int(ParagraphIndex a) { return a._Value; }
         public override bool Equals(object obj) { return obj is ParagraphIndex && ((ParagraphIndex)obj)._Value == _Value; }
         public override int GetHashCode() { return _Value; }
-        public override string ToString() { return _Value.ToString(); }
     }
 
     public struct RunIndex
@@ -38,7 +37,6 @@ namespace DevExpress.XtraRichEdit.Model
         public override bool Equals(object obj) { return obj is RunIndex && ((RunIndex)obj)._Value == _Value; }
         public override int GetHashCode() { return _Value; }
         public static explicit operator int(RunIndex a) { return a._Value; }
-        public override string ToString() { return _Value.ToString(); }
     }
 
     public struct SectionIndex

@@ -12,7 +12,7 @@ namespace DevExpress.XtraRichEdit.API.Native
     public enum ParagraphAlignment { Left, Right, Center, Justify }
     public enum UnderlineType { None, Single }
     public enum TableCellVerticalAlignment { Top, Center, Bottom }
-    public enum WidthType { None, Auto, Fixed }
+    public enum WidthType { Auto, Fixed }
     public enum TableBorderLineStyle { None, Single }
 
     public class DocumentPosition
@@ -21,7 +21,6 @@ namespace DevExpress.XtraRichEdit.API.Native
         internal readonly int Pos;
         internal DocumentPosition(SubDocument doc, int pos) { Doc = doc; Pos = pos; }
         public int ToInt() { return Pos; }
-        public override string ToString() { return Pos.ToString(); }
     }
 
     public class DocumentRange
@@ -146,13 +145,9 @@ namespace DevExpress.XtraRichEdit.API.Native
         }
 
         public float? FontSize { get { return First?.FontSize; } set { if (value.HasValue) _Store.ForRuns(_Start, _End, r => r.FontSize = value.Value); } }
-        public string FontName { get { return First?.FontName; } set { if (value != null) _Store.ForRuns(_Start, _End, r => r.FontName = value); } }
+        public string FontName { set { if (value != null) _Store.ForRuns(_Start, _End, r => r.FontName = value); } }
         public bool? Bold { get { return First?.Bold; } set { if (value.HasValue) _Store.ForRuns(_Start, _End, r => r.Bold = value.Value); } }
-        public UnderlineType? Underline
-        {
-            get { DocRun f = First; return f == null ? (UnderlineType?)null : f.Underline ? UnderlineType.Single : UnderlineType.None; }
-            set { if (value.HasValue) _Store.ForRuns(_Start, _End, r => r.Underline = value.Value != UnderlineType.None); }
-        }
+        public UnderlineType? Underline { set { if (value.HasValue) _Store.ForRuns(_Start, _End, r => r.Underline = value.Value != UnderlineType.None); } }
     }
 
     public class ParagraphProperties
@@ -192,10 +187,10 @@ namespace DevExpress.XtraRichEdit.API.Native
 
         public TableRowCollection Rows { get { return new TableRowCollection(this); } }
         public DocumentRange Range { get { return RangeOf(Doc, Node.Rows.SelectMany(r => r.Cells).SelectMany(c => c.Paras).ToList()); } }
-        public float LeftPadding { get { return Units.FromTwips(Node.PadLeft); } set { Node.PadLeft = Units.ToTwips(value); } }
-        public float TopPadding { get { return Units.FromTwips(Node.PadTop); } set { Node.PadTop = Units.ToTwips(value); } }
-        public float RightPadding { get { return Units.FromTwips(Node.PadRight); } set { Node.PadRight = Units.ToTwips(value); } }
-        public float BottomPadding { get { return Units.FromTwips(Node.PadBottom); } set { Node.PadBottom = Units.ToTwips(value); } }
+        public float LeftPadding { set { Node.PadLeft = Units.ToTwips(value); } }
+        public float TopPadding { set { Node.PadTop = Units.ToTwips(value); } }
+        public float RightPadding { set { Node.PadRight = Units.ToTwips(value); } }
+        public float BottomPadding { set { Node.PadBottom = Units.ToTwips(value); } }
         public void BeginUpdate() { }
         public void EndUpdate() { }
 
@@ -277,11 +272,11 @@ namespace DevExpress.XtraRichEdit.API.Native
         public TableRow Row { get { return _Row; } }
         public DocumentRange Range { get { return Table.RangeOf(_Row.Table.Doc, Node.Paras); } }
         public TableCellBorders Borders { get { return new TableCellBorders(Node); } }
-        public TableCellVerticalAlignment VerticalAlignment { get { return Node.VerticalAlignment; } set { Node.VerticalAlignment = value; } }
-        public bool WordWrap { get { return Node.WordWrap; } set { Node.WordWrap = value; } }
-        public WidthType PreferredWidthType { get { return Node.WidthType; } set { Node.WidthType = value; } }
+        public TableCellVerticalAlignment VerticalAlignment { set { Node.VerticalAlignment = value; } }
+        public bool WordWrap { set { Node.WordWrap = value; } }
+        public WidthType PreferredWidthType { set { Node.WidthType = value; } }
         public float PreferredWidth { get { return Units.FromTwips(Node.Width); } set { Node.Width = Units.ToTwips(value); } }
-        public Color BackgroundColor { get { return Node.BackgroundColor; } set { Node.BackgroundColor = value; } }
+        public Color BackgroundColor { set { Node.BackgroundColor = value; } }
     }
 
     public class TableCellBorders
@@ -338,14 +333,12 @@ namespace DevExpress.XtraRichEdit.API.Native
         /// <summary>From the start mark to after the result end mark.</summary>
         public DocumentRange Range { get { return new DocumentRange(_Doc, _Marks[0], _Marks[2] + 1); } }
         public DocumentRange CodeRange { get { return new DocumentRange(_Doc, _Marks[0] + 1, _Marks[1]); } }
-        public DocumentRange ResultRange { get { return new DocumentRange(_Doc, _Marks[1] + 1, _Marks[2]); } }
     }
 
     public class SectionCollection
     {
         private readonly Document _Doc;
         internal SectionCollection(Document doc) { _Doc = doc; }
-        public int Count { get { return 1; } }
         public Section this[int index] { get { if (index != 0) throw new ArgumentOutOfRangeException("index"); return new Section(_Doc); } }
     }
 
@@ -353,8 +346,6 @@ namespace DevExpress.XtraRichEdit.API.Native
     {
         private readonly Document _Doc;
         internal Section(Document doc) { _Doc = doc; }
-        public SectionMargins Margins { get { return new SectionMargins(_Doc.Store); } }
-        public SectionPage Page { get { return new SectionPage(_Doc.Store); } }
 
         public SubDocument BeginUpdateFooter()
         {
@@ -362,23 +353,6 @@ namespace DevExpress.XtraRichEdit.API.Native
             return new SubDocument(_Doc.Store.Footer);
         }
         public void EndUpdateFooter(SubDocument document) { }
-    }
-
-    public class SectionMargins
-    {
-        private readonly DocStore _Store;
-        internal SectionMargins(DocStore store) { _Store = store; }
-        public float Left { get { return Units.FromTwips(_Store.MarginLeft); } set { _Store.MarginLeft = Units.ToTwips(value); } }
-        public float Right { get { return Units.FromTwips(_Store.MarginRight); } set { _Store.MarginRight = Units.ToTwips(value); } }
-        public float Top { get { return Units.FromTwips(_Store.MarginTop); } set { _Store.MarginTop = Units.ToTwips(value); } }
-        public float Bottom { get { return Units.FromTwips(_Store.MarginBottom); } set { _Store.MarginBottom = Units.ToTwips(value); } }
-    }
-
-    public class SectionPage
-    {
-        private readonly DocStore _Store;
-        internal SectionPage(DocStore store) { _Store = store; }
-        public bool Landscape { get { return _Store.Landscape; } set { _Store.Landscape = value; } }
     }
 
     public class Argument
