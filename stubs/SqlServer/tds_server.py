@@ -80,6 +80,12 @@ def prelogin_reply():
     return head + b'\xFF' + data
 
 
+def login_database(body):
+    """The database that a LOGIN7 request names (ibDatabase and cchDatabase at offset 68), else master."""
+    offset, length = struct.unpack('<HH', body[68:72])
+    return body[offset:offset + 2 * length].decode('utf-16-le') or 'master'
+
+
 def login_reply(database):
     ack = bytes([1]) + struct.pack('>I', 0x74000004) + b_varchar('TdsStandIn') + bytes([11, 0, 0, 0])
     collation = bytes([7, 5]) + COLLATION + b'\x00'
@@ -99,14 +105,14 @@ def read_param(p, i):
     i += 2 + 2 * n  # name, status byte
     kind = p[i]
     i += 1
-    if kind in (0x26, 0x68, 0x6D, 0x6E, 0x6F, 0x24):  # INTN and other BYTELEN types
+    if kind == 0x26:  # INTN: int, tinyint, bigint
         i += 1
         length = p[i]
         raw = p[i + 1:i + 1 + length]
         return name, (int.from_bytes(raw, 'little', signed=length != 1) if length else None), i + 1 + length
-    if kind in (0xE7, 0xEF, 0xA5, 0xAD):  # nvarchar, nchar, varbinary, binary
+    if kind == 0xE7:  # nvarchar
         maxlen = struct.unpack('<H', p[i:i + 2])[0]
-        i += 2 + (5 if kind in (0xE7, 0xEF) else 0)
+        i += 2 + 5
         if maxlen == 0xFFFF:  # PLP
             total = struct.unpack('<Q', p[i:i + 8])[0]
             i += 8
@@ -125,17 +131,14 @@ def read_param(p, i):
             i += 2
             raw = None if length == 0xFFFF else p[i:i + length]
             i += 0 if raw is None else length
-        if raw is not None and kind in (0xE7, 0xEF):
-            raw = raw.decode('utf-16-le')
-        return name, raw, i
-    if kind in (0x22, 0x23, 0x63):  # image, text, ntext
-        i += 4 + (5 if kind != 0x22 else 0)
+        return name, (None if raw is None else raw.decode('utf-16-le')), i
+    if kind == 0x22:  # image
+        i += 4
         length = struct.unpack('<i', p[i:i + 4])[0]
         i += 4
         if length < 0:
             return name, None, i
-        raw = p[i:i + length]
-        return name, (raw.decode('utf-16-le') if kind == 0x63 else raw), i + length
+        return name, p[i:i + length], i + length
     raise ValueError('parameter type 0x%02X is not supported' % kind)
 
 
@@ -212,7 +215,7 @@ class Database:
                 if kind == 0x12:
                     send_message(sock, prelogin_reply())
                 elif kind == 0x10:
-                    send_message(sock, login_reply('rtfdilekce'))
+                    send_message(sock, login_reply(login_database(body)))
                 elif kind == 0x01:
                     send_message(sock, self.run(conn, skip_all_headers(body).decode('utf-16-le'), {}))
                 elif kind == 0x03:
