@@ -36,10 +36,6 @@ namespace DRAREVEL.RTFDilekce
         public long GetBytes(int i, long fieldOffset, byte[] buffer, int bufferoffset, int length) { return _Reader.IsDBNull(i) ? 0 : _Reader.GetBytes(i, fieldOffset, buffer, bufferoffset, length); }
         public long GetChars(int i, long fieldoffset, char[] buffer, int bufferoffset, int length) { return _Reader.IsDBNull(i) ? 0 : _Reader.GetChars(i, fieldoffset, buffer, bufferoffset, length); }
 
-        public string GetString(string Name) { return GetString(_Reader.GetOrdinal(Name)); }
-        public int GetInt32(string Name) { return GetInt32(_Reader.GetOrdinal(Name)); }
-        public byte[] GetBytes(string Name) { return GetBytes(_Reader.GetOrdinal(Name)); }
-
         public IDataReader GetData(int i) { return _Reader.GetData(i); }
         public string GetDataTypeName(int i) { return _Reader.GetDataTypeName(i); }
         public Type GetFieldType(int i) { return _Reader.GetFieldType(i); }
