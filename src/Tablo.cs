@@ -7,7 +7,8 @@ namespace DRAREVEL.RTFDilekce
     /// <summary>
     /// Font, alignment and wrapping of a caption, a column header or a column's cells. Alignment
     /// types are read by TableBuilder: horizontal 0 left, 1 center, 2 right, 3 justify; vertical 0
-    /// top, 1 center, 2 bottom.
+    /// top, 1 center, 2 bottom. As in ReportBuilder, the members of this class, TabloSutunu and Tablo
+    /// are explicit implementations, so even .NET callers must go through the interface.
     /// </summary>
     [ComVisible(true)]
     [Guid("6F1D2C83-5B7E-4E0A-9C41-2A7D3E58B911")]
@@ -17,33 +18,34 @@ namespace DRAREVEL.RTFDilekce
     {
         public KarakterOzellikleri()
         {
-            Init("Times New Roman", 10, false, false, 0, 0, true);
+            ((IKarakterOzellikleri)this).Init("Times New Roman", 10, false, false, 0, 0, true);
         }
 
-        public void Init(string FontAdi, float FontBuyuklugu, bool FontBold, bool FontUnderline, int YatayHizalamaTipi, int DuseyHizalamaTipi, bool KelimeBol)
+        void IKarakterOzellikleri.Init(string FontAdi, float FontBuyuklugu, bool FontBold, bool FontUnderline, int YatayHizalamaTipi, int DuseyHizalamaTipi, bool KelimeBol)
         {
-            this.FontAdi = FontAdi;
-            this.FontBuyuklugu = FontBuyuklugu;
-            this.FontBold = FontBold;
-            this.FontUnderline = FontUnderline;
-            this.YatayHizalamaTipi = YatayHizalamaTipi;
-            this.DuseyHizalamaTipi = DuseyHizalamaTipi;
-            this.KelimeBol = KelimeBol;
+            IKarakterOzellikleri _Ozellikler = this;
+            _Ozellikler.FontAdi = FontAdi;
+            _Ozellikler.FontBuyuklugu = FontBuyuklugu;
+            _Ozellikler.FontBold = FontBold;
+            _Ozellikler.FontUnderline = FontUnderline;
+            _Ozellikler.YatayHizalamaTipi = YatayHizalamaTipi;
+            _Ozellikler.DuseyHizalamaTipi = DuseyHizalamaTipi;
+            _Ozellikler.KelimeBol = KelimeBol;
         }
 
-        public string FontAdi { get; set; }
+        string IKarakterOzellikleri.FontAdi { get; set; }
 
-        public float FontBuyuklugu { get; set; }
+        float IKarakterOzellikleri.FontBuyuklugu { get; set; }
 
-        public bool FontBold { get; set; }
+        bool IKarakterOzellikleri.FontBold { get; set; }
 
-        public bool FontUnderline { get; set; }
+        bool IKarakterOzellikleri.FontUnderline { get; set; }
 
-        public int YatayHizalamaTipi { get; set; }
+        int IKarakterOzellikleri.YatayHizalamaTipi { get; set; }
 
-        public int DuseyHizalamaTipi { get; set; }
+        int IKarakterOzellikleri.DuseyHizalamaTipi { get; set; }
 
-        public bool KelimeBol { get; set; }
+        bool IKarakterOzellikleri.KelimeBol { get; set; }
     }
 
     /// <summary>
@@ -58,18 +60,19 @@ namespace DRAREVEL.RTFDilekce
     {
         public TabloSutunu()
         {
-            Baslik = "";
-            BaslikGorunumu = new KarakterOzellikleri();
-            IcerikGorunumu = new KarakterOzellikleri();
+            ITabloSutunu _Sutun = this;
+            _Sutun.Baslik = "";
+            _Sutun.BaslikGorunumu = new KarakterOzellikleri();
+            _Sutun.IcerikGorunumu = new KarakterOzellikleri();
         }
 
-        public string Baslik { get; set; }
+        string ITabloSutunu.Baslik { get; set; }
 
-        public float Genislik { get; set; }
+        float ITabloSutunu.Genislik { get; set; }
 
-        public IKarakterOzellikleri BaslikGorunumu { get; set; }
+        IKarakterOzellikleri ITabloSutunu.BaslikGorunumu { get; set; }
 
-        public IKarakterOzellikleri IcerikGorunumu { get; set; }
+        IKarakterOzellikleri ITabloSutunu.IcerikGorunumu { get; set; }
     }
 
     /// <summary>
@@ -87,14 +90,15 @@ namespace DRAREVEL.RTFDilekce
 
         public Tablo()
         {
-            Baslik = "";
-            BaslikGorunumu = new KarakterOzellikleri();
-            SutunBasliklariniYaz = true;
-            TabloVerisi = new List<string[]>();
-            TabloBaslikSatiriCerceveTipi = (int)(CerceveTipleri.Sol | CerceveTipleri.Ust | CerceveTipleri.Sag | CerceveTipleri.Alt);
-            SutunBasliklariCerceveTipi = TabloBaslikSatiriCerceveTipi;
-            IcerikCerceveTipi = TabloBaslikSatiriCerceveTipi;
-            SonSatirCerceveTipi = TabloBaslikSatiriCerceveTipi;
+            ITablo _Tablo = this;
+            _Tablo.Baslik = "";
+            _Tablo.BaslikGorunumu = new KarakterOzellikleri();
+            _Tablo.SutunBasliklariniYaz = true;
+            _Tablo.TabloVerisi = new List<string[]>();
+            _Tablo.TabloBaslikSatiriCerceveTipi = (int)(CerceveTipleri.Sol | CerceveTipleri.Ust | CerceveTipleri.Sag | CerceveTipleri.Alt);
+            _Tablo.SutunBasliklariCerceveTipi = _Tablo.TabloBaslikSatiriCerceveTipi;
+            _Tablo.IcerikCerceveTipi = _Tablo.TabloBaslikSatiriCerceveTipi;
+            _Tablo.SonSatirCerceveTipi = _Tablo.TabloBaslikSatiriCerceveTipi;
         }
 
         /// <summary>
@@ -105,9 +109,9 @@ namespace DRAREVEL.RTFDilekce
             get { return _Sutunlar; }
         }
 
-        public ITabloSutunu AddSutun(string Baslik, float Genislik)
+        ITabloSutunu ITablo.AddSutun(string Baslik, float Genislik)
         {
-            TabloSutunu _Sutun = new TabloSutunu();
+            ITabloSutunu _Sutun = new TabloSutunu();
             _Sutun.Baslik = Baslik;
             _Sutun.Genislik = Genislik;
             _Sutunlar.Add(_Sutun);
@@ -117,11 +121,12 @@ namespace DRAREVEL.RTFDilekce
         /// <summary>
         /// Starts the data with empty cells, SatirSayisi rows of SutunSayisi values each.
         /// </summary>
-        public void InitTabloVerisi(int SatirSayisi, int SutunSayisi)
+        void ITablo.InitTabloVerisi(int SatirSayisi, int SutunSayisi)
         {
+            ITablo _Tablo = this;
             _SatirSayisi = SatirSayisi;
-            this.SutunSayisi = SutunSayisi;
-            TabloVerisi = new List<string[]>();
+            _Tablo.SutunSayisi = SutunSayisi;
+            _Tablo.TabloVerisi = new List<string[]>();
             for (int _Satir = 0; _Satir < SatirSayisi; _Satir++)
             {
                 string[] _Degerler = new string[SutunSayisi];
@@ -129,42 +134,42 @@ namespace DRAREVEL.RTFDilekce
                 {
                     _Degerler[_Sutun] = "";
                 }
-                TabloVerisi.Add(_Degerler);
+                _Tablo.TabloVerisi.Add(_Degerler);
             }
         }
 
-        public void SetTabloHucreDegeri(int Satir, int Sutun, string Deger)
+        void ITablo.SetTabloHucreDegeri(int Satir, int Sutun, string Deger)
         {
-            TabloVerisi[Satir][Sutun] = Deger;
+            ((ITablo)this).TabloVerisi[Satir][Sutun] = Deger;
         }
 
-        public string Baslik { get; set; }
+        string ITablo.Baslik { get; set; }
 
-        public float Sol { get; set; }
+        float ITablo.Sol { get; set; }
 
-        public float Padding { get; set; }
+        float ITablo.Padding { get; set; }
 
-        public bool SonSatiriMergeEt { get; set; }
+        bool ITablo.SonSatiriMergeEt { get; set; }
 
-        public int SonSatirHizalamaTipi { get; set; }
+        int ITablo.SonSatirHizalamaTipi { get; set; }
 
-        public IKarakterOzellikleri BaslikGorunumu { get; set; }
+        IKarakterOzellikleri ITablo.BaslikGorunumu { get; set; }
 
-        public bool SutunBasliklariniYaz { get; set; }
+        bool ITablo.SutunBasliklariniYaz { get; set; }
 
-        public List<string[]> TabloVerisi { get; set; }
+        List<string[]> ITablo.TabloVerisi { get; set; }
 
-        public int TabloBaslikSatiriCerceveTipi { get; set; }
+        int ITablo.TabloBaslikSatiriCerceveTipi { get; set; }
 
-        public int SutunBasliklariCerceveTipi { get; set; }
+        int ITablo.SutunBasliklariCerceveTipi { get; set; }
 
-        public int IcerikCerceveTipi { get; set; }
+        int ITablo.IcerikCerceveTipi { get; set; }
 
-        public int SonSatirCerceveTipi { get; set; }
+        int ITablo.SonSatirCerceveTipi { get; set; }
 
-        public int SutunSayisi { get; set; }
+        int ITablo.SutunSayisi { get; set; }
 
-        public int SatirSayisi
+        int ITablo.SatirSayisi
         {
             get { return _SatirSayisi; }
         }
