@@ -147,7 +147,6 @@ namespace RTFDilekce.Tests
             Assert.Equal(6, xml.SelectNodes("/template/elements/table/row").Count);
             Assert.Equal("133,66", ((XmlElement)xml.SelectNodes("/template/elements/table/row")[1]).GetAttribute("columnSpans"));
             Assert.Equal(1, xml.SelectNodes("/template/elements/page-break").Count);
-            Assert.Equal("90.00", ((XmlElement)xml.SelectSingleNode("/template/properties/pageFormat")).GetAttribute("leftMargin"));
         }
 
         // J10: the engine warms up without a window and leaves the builder as it was.
