@@ -581,15 +581,16 @@ namespace DRAREVEL.RTFDilekce
             }
             else
             {
-                // Every other variable is assumed to carry at least one argument, and its first
-                // one is stored.
+                // Every other variable stores its first argument, or "" when it has none, as the
+                // common-parameters dialog inserts it.
+                string _IlkArguman = e.Arguments.Count > 0 ? e.Arguments[0].Value : "";
                 if (_DocumentVariables.Contains(e.VariableName))
                 {
-                    _DocumentVariables[e.VariableName] = e.Arguments[0].Value;
+                    _DocumentVariables[e.VariableName] = _IlkArguman;
                 }
                 else
                 {
-                    _DocumentVariables.Add(e.VariableName, e.Arguments[0].Value);
+                    _DocumentVariables.Add(e.VariableName, _IlkArguman);
                 }
             } 
         }

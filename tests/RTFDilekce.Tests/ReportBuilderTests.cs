@@ -37,7 +37,7 @@ namespace RTFDilekce.Tests
         }
     
         // J4: every variable the template asks for with its first argument; SerbestSaha only with
-        // "-1", and then its text.
+        // "-1", and then its text; a field without arguments, as the common-parameters dialog inserts it.
         [Fact]
         public void SablonunDegiskenleriToplanir()
         {
@@ -49,6 +49,11 @@ namespace RTFDilekce.Tests
             Assert.Equal("19", rapor.GetDocumentVariable("IcraMudurlugu"));
             Assert.Equal("40", rapor.GetDocumentVariable("Borclu"));
             Assert.Equal("Ödeme emri", rapor.GetDocumentVariable("SerbestSaha1"));
+
+            rapor.ReportBody = @"{\rtf1 {\field{\*\fldinst DOCVARIABLE FoyNo}{\fldrslt }}}";
+            rapor.KullaniciRaporParametreleriniHazirla();
+            Assert.Contains("FoyNo", rapor.DocumentVariablesKeys);
+            Assert.Equal("", rapor.GetDocumentVariable("FoyNo"));
         }
     }
 }
