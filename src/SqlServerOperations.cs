@@ -18,11 +18,10 @@ namespace DRAREVEL.RTFDilekce
         //CONNECTION OBJECT
         private static SqlConnection _Conn ;
         /// <summary>
-        /// True when another instance had already opened the static connection. Only the instance
-        /// that opened it (false here) disposes it, and that closes the connection for every other
-        /// instance still using it.
+        /// How many instances, not yet disposed, use the static connection. The last of them to be
+        /// disposed closes it, so no instance loses the connection while another still uses it.
         /// </summary>
-        private bool _ConnectionZatenVardi ;
+        private static int _KullananSayisi ;
 
         //COMMAND OBJECT  
         private SqlCommand _Cmd;
@@ -38,12 +37,8 @@ namespace DRAREVEL.RTFDilekce
             {
                 _Conn =  new SqlConnection(_ConnectionString);
                 _Conn.Open();
-                _ConnectionZatenVardi = false;
             }
-            else
-            {
-                _ConnectionZatenVardi = true;
-            }
+            _KullananSayisi++;
             //CREATE COMMAND OBJECT
             _Cmd = _Conn.CreateCommand();
 
@@ -129,9 +124,10 @@ namespace DRAREVEL.RTFDilekce
                 {
                     //DISPOSE _Conn OBJECT
 
-                    //eğer daha önceden bir yerden yaratılmamışsa bu script içinde 
+                    //bağlantıyı kullanan başka bir nesne kalmadıysa bu script içinde 
                     //dispose edilir
-                    if (!_ConnectionZatenVardi  && _Conn != null)
+                    _KullananSayisi--;
+                    if (_KullananSayisi == 0  && _Conn != null)
                     {
                         _Conn.Dispose();
                     }

@@ -27,7 +27,8 @@ namespace RTFDilekce.Tests
         public void FoyRaporuEklenirSonraGuncellenir()
         {
             Calistir("DELETE FROM tblfoy_rapor");
-            Assert.IsType<SqlServerOperations>(DatabaseFactory.CreateDalbase());
+            using (IDatabaseOperations cn = DatabaseFactory.CreateDalbase())
+                Assert.IsType<SqlServerOperations>(cn);
             Assert.Equal(1, FoyReportRecord.GetNewFoyRaporKodu(40));
             foreach (int no in new[] { 1, 2, 5 })
                 Calistir("INSERT INTO tblfoy_rapor (foykodu, foyraporkodu) VALUES (40, " + no + ")");
@@ -69,10 +70,17 @@ namespace RTFDilekce.Tests
             Assert.Null(ReportRecord.GetByRaporKodu(9));
         }
 
-        // NULL columns read as empty values through SafeDataReader; bad SQL reaches the caller.
+        // NULL columns read as empty values through SafeDataReader; bad SQL reaches the caller; the
+        // shared connection stays open while another instance still uses it.
         [Fact]
         public void BosDegerlerVeHatalar()
         {
+            IDatabaseOperations ilk = DatabaseFactory.CreateDalbase();
+            using (IDatabaseOperations ikinci = DatabaseFactory.CreateDalbase())
+            {
+                ilk.Dispose();
+                Assert.Equal(0, System.Convert.ToInt32(ikinci.ExecuteScalar("SELECT COUNT(*) FROM tblfoy_rapor WHERE foykodu = 0", null)));
+            }
             Calistir("DELETE FROM tblfoy_rapor");
             Calistir("INSERT INTO tblfoy_rapor (foykodu, foyraporkodu) VALUES (50, 1)");
             using (IDatabaseOperations cn = DatabaseFactory.CreateDalbase())
