@@ -24,10 +24,10 @@ namespace DRAREVEL.RTFDilekce
             if (_SkeletonInstance == null)
             {
                 _SkeletonInstance = new frmCommonReportParameters();
-                // The editor is bound only when the form is created. A later call with a different
-                // editor still returns a form that inserts into the first one.
-                _SkeletonInstance.ClientRichEdit = ClientRichEdit;
             }
+            // The editor is bound on every call, so the open form inserts into the editor that
+            // asked for it last.
+            _SkeletonInstance.ClientRichEdit = ClientRichEdit;
 
             return _SkeletonInstance;
         }

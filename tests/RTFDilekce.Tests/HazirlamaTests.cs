@@ -136,7 +136,8 @@ namespace RTFDilekce.Tests
         }
 
         // The common-parameters dialog: a field at the caret, FoyNo and X into the footer at 8 pt, a
-        // field refused inside another, and a message when no row is focused.
+        // field refused inside another, a message when no row is focused, and the open dialog asked for
+        // by a second editor inserts into that editor.
         [Fact]
         public void OrtakParametrelerKurallari()
         {
@@ -153,6 +154,14 @@ namespace RTFDilekce.Tests
                     liste.FocusedRowHandle = satir;
                     FormYardimcisi.Cagir(ortak, "btnEkle_Click");
                 }
+                using (frmEditorMain ikinci = new frmEditorMain())
+                {
+                    Assert.Same(ortak, frmCommonReportParameters.GetSkeletonInstance(ikinci.RichEdit));
+                    liste.FocusedRowHandle = 5;
+                    FormYardimcisi.Cagir(ortak, "btnEkle_Click");
+                    Assert.Equal("DOCVARIABLE Alacakli", ikinci.RichEdit.Document.GetText(ikinci.RichEdit.Document.Fields[0].CodeRange));
+                }
+                frmCommonReportParameters.GetSkeletonInstance(editor.RichEdit);
                 editor.RichEdit.Document.CaretPosition = editor.RichEdit.Document.CreatePosition(8);
                 liste.FocusedRowHandle = 8;
                 FormYardimcisi.MesajiKapat(m => mesajlar[0] = m);
