@@ -275,7 +275,7 @@ namespace DRAREVEL.RTFDilekce
             rpc = new ReportParameterCategory("Alacak Bilgileri"); SubCategories.Add(rpc);
             // This category gets no direct parameters. Its only content is this sub-category.
             trpc = new ReportParameterCategory("Çek/Senet/Fatura vb"); rpc.SubCategories.Add(trpc);
-            trpc.Parameters.Add(new ReportParameter("Çek Senet Dökümü", 118, "ToplamBorcTL"));
+            trpc.Parameters.Add(new ReportParameter("Çek Senet Dökümü", 118, "CekSenetDokumu"));
             rpc = new ReportParameterCategory("Hesap Bilgileri"); SubCategories.Add(rpc);
             trpc = new ReportParameterCategory("Takip Çıkışı"); rpc.SubCategories.Add(trpc);
             trpc.Parameters.Add(new ReportParameter("Takip Çıkışı TL (Takip Tarihindeki Kur)", 40, "TakipCikisiTL"));

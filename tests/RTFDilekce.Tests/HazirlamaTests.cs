@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
@@ -27,7 +29,7 @@ namespace RTFDilekce.Tests
 
         // J6: a template made from the parameter tree (a coded field, two Serbest Saha fields with the
         // user's text, a field refused inside another) and saved; the builder then holds its code and
-        // body, and J4 reads back what was inserted.
+        // body, and J4 reads back what was inserted. Each parameter of the tree is its own variable.
         [Fact]
         public void SablonAgactanHazirlanirVeKaydedilir()
         {
@@ -61,6 +63,12 @@ namespace RTFDilekce.Tests
             Assert.Equal("1", rapor.GetDocumentVariable("GununTarihi"));
             Assert.Equal("Ödeme emri", rapor.GetDocumentVariable("SerbestSaha1"));
             Assert.Equal("Haciz", rapor.GetDocumentVariable("SerbestSaha2"));
+
+            List<string> adlar = new List<string>();
+            Action<ReportParameterCategory> topla = null;
+            topla = k => { k.Parameters.ForEach(p => adlar.Add(p.Name)); k.SubCategories.ForEach(topla); };
+            topla(ReportParameterCategory.SkeletonInstance);
+            Assert.Equal(adlar.Count, new HashSet<string>(adlar).Count);
         }
 
         private static int agacSonu(frmEditorMain Editor)
