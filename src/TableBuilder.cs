@@ -479,6 +479,7 @@ namespace DRAREVEL.RTFDilekce
             cp.FontSize = TabloBaslikGorunumu.FontBuyuklugu;
             cp.Bold = TabloBaslikGorunumu.FontBold;
             sd.EndUpdateCharacters(cp);
+            dr.Range.EndUpdateDocument(sd);
 
             CerceveTipleri MyWorkCerceveTipi = (CerceveTipleri)CerceveTipi;
 
