@@ -17,8 +17,8 @@ namespace DRAREVEL.RTFDilekce
             this.myDocModel = Model;
             this.outputStream = OutputStream;
 
-            // Only the first section is read; page format and the paragraph range for the elements
-            // both come from it.
+            // The page format comes from the first section; the elements are built from the
+            // paragraphs of every section.
             this.currentSection = myDocModel.Sections[new SectionIndex(0)];
             // A fixed en-US culture makes decimal values such as margins always use a dot,
             // whatever the machine's regional settings are.
@@ -173,15 +173,16 @@ namespace DRAREVEL.RTFDilekce
             // first element starts at offset 0.
             indexCounter = 0;
             ParagraphIndex index = currentSection.FirstParagraphIndex;
+            ParagraphIndex sonParagraf = myDocModel.Sections[new SectionIndex(myDocModel.Sections.Count - 1)].LastParagraphIndex;
             // The loop moves either one paragraph at a time or past a whole table; TabloEkle sets
-            // index to the paragraph after the table.
-            while (index <= currentSection.LastParagraphIndex)
+            // index to the paragraph after the table. It ends with the last section's last paragraph.
+            while (index <= sonParagraf)
             {
                 if (IsStartOfTable(index))
                 {
                     // The top-level table call passes false, so its rows get the "headerRow" type
                     // and "header" names.
-                    xmlTempNode = TabloEkle(GetTableIndex(index), false, out index);
+                    xmlTempNode = TabloEkle(GetTableIndex(index, sonParagraf + 1), false, out index);
                     // The builders return a wrapper node; only its children are copied here, and
                     // cloning leaves the wrapper intact while its children are read by index.
                     for (int i = 0; i < xmlTempNode.ChildNodes.Count; i++)
@@ -247,14 +248,14 @@ namespace DRAREVEL.RTFDilekce
                     // past its own end in one step.
                     while (nParaNum <= curTable.Rows[nRowNum].Cells[nCellNum].EndParagraphIndex)
                     {
-                        // The table's own first paragraph also counts as a table start, so it is
-                        // excluded here; otherwise this table would call itself again on its first
-                        // paragraph.
-                        if (nParaNum != curTable.StartParagraphIndex && IsStartOfTable(nParaNum))
+                        // Only a table that ends inside this cell is nested in it; this table and the
+                        // tables around it end later, even where one starts at this same paragraph.
+                        int icTabloIndeksi = GetTableIndex(nParaNum, curTable.Rows[nRowNum].Cells[nCellNum].EndParagraphIndex);
+                        if (icTabloIndeksi != -1)
                         {
                             // The recursive call writes the paragraph after the nested table into
                             // nParaNum, so the cell loop carries on after it.
-                            XmlNode xmlTempNode = TabloEkle(GetTableIndex(nParaNum), true, out nParaNum);
+                            XmlNode xmlTempNode = TabloEkle(icTabloIndeksi, true, out nParaNum);
                             for (int i = 0; i < xmlTempNode.ChildNodes.Count; i++)
                                 cellElement.AppendChild(xmlTempNode.ChildNodes[i].Clone());
                             xmlTempNode = null;
@@ -307,30 +308,32 @@ namespace DRAREVEL.RTFDilekce
         }
 
         /// <summary>
-        /// Returns the index of the table which starts at myParagraphIndex in myActivePieceTable.Tables;
-        /// value -1 is returned if the Table does not exist with the table at myParagraphIndex
+        /// Returns the index of the table which starts at myParagraphIndex in myActivePieceTable.Tables
+        /// and ends before Sinir; value -1 is returned if no such table starts at myParagraphIndex
         /// </summary>
         /// <param name="myParagraphIndex"></param>
+        /// <param name="Sinir">The first paragraph the table may not reach.</param>
         /// <returns>The table index or -1.</returns>
-        int GetTableIndex(ParagraphIndex myParagraphIndex)
+        int GetTableIndex(ParagraphIndex myParagraphIndex, ParagraphIndex Sinir)
         {
-            // Only the first table starting at this paragraph is returned; -1 means none starts
+            // A nested table can start at the same paragraph as the table around it; of the tables
+            // starting here the outermost, the one ending last, is returned; -1 means none starts
             // there.
             int returnValue = -1;
             for (int i = 0; i < myDocModel.ActivePieceTable.Tables.Count; i++)
             {
-                if (myDocModel.ActivePieceTable.Tables[i].StartParagraphIndex == myParagraphIndex)
+                if (myDocModel.ActivePieceTable.Tables[i].StartParagraphIndex == myParagraphIndex && myDocModel.ActivePieceTable.Tables[i].EndParagraphIndex < Sinir
+                    && (returnValue == -1 || myDocModel.ActivePieceTable.Tables[i].EndParagraphIndex > myDocModel.ActivePieceTable.Tables[returnValue].EndParagraphIndex))
                 {
                     returnValue = i;
-                    break;
                 }
             }
             return returnValue;
         }
 
         /// <summary>
-        /// This check uses the same test as GetTableIndex, so a true result here means
-        /// GetTableIndex returns a valid index.
+        /// This check uses the same start test as GetTableIndex, so a true result here means
+        /// GetTableIndex returns a valid index when Sinir lies past the last paragraph.
         /// </summary>
         bool IsStartOfTable(ParagraphIndex myParagraphIndex)
         {
@@ -384,10 +387,10 @@ namespace DRAREVEL.RTFDilekce
                     // still matches the text when the cell begins with a field.
                     if (IsParagrafBasi && runI == CurrentParagraph.FirstRunIndex)
                     {
-                        // The space makes this text two characters long while the content element
-                        // still says length 1; indexCounter uses the real length so later offsets
-                        // stay aligned.
+                        // The space makes this text two characters long, and the content element
+                        // covers both.
                         textValue = " " + textValue;
+                        xmlContentNode.Attributes["length"].Value = textValue.Length.ToString();
                     }
                     sbContent.Append(textValue);
                     indexCounter += textValue.Length;

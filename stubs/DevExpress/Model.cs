@@ -14,6 +14,8 @@ namespace DevExpress.XtraRichEdit.Model
     {
         private readonly int _Value;
         public ParagraphIndex(int value) { _Value = value; }
+        public static bool operator <(ParagraphIndex a, ParagraphIndex b) { return a._Value < b._Value; }
+        public static bool operator >(ParagraphIndex a, ParagraphIndex b) { return a._Value > b._Value; }
         public static bool operator <=(ParagraphIndex a, ParagraphIndex b) { return a._Value <= b._Value; }
         public static bool operator >=(ParagraphIndex a, ParagraphIndex b) { return a._Value >= b._Value; }
         public static bool operator ==(ParagraphIndex a, ParagraphIndex b) { return a._Value == b._Value; }
