@@ -228,10 +228,6 @@ namespace DRAREVEL.RTFDilekce
 
 				sayi = System.Convert.ToInt32(cn.ExecuteScalar(q, parametreler));
 			}
-			catch
-			{
-				sayi = 0;
-			}
 			finally
 			{
 				if (cn != null)
@@ -277,7 +273,8 @@ namespace DRAREVEL.RTFDilekce
 
 					raporkodu = System.Convert.ToInt32(cn.ExecuteScalar(q, parametreler));
 				}
-				catch
+				// MAX is NULL for a case file with no reports yet; any other error reaches the caller.
+				catch (InvalidCastException)
 				{
 					raporkodu = 0;
 				}
