@@ -349,8 +349,7 @@ namespace DRAREVEL.RTFDilekce
 
         /// <summary>
         /// Resizing runs only when both sizes are above zero, and the constructor leaves them at 0.
-        /// Every paragraph gets _NewFontSize; the current size is not compared with
-        /// _FontSizeToCheck.
+        /// Every paragraph whose size is not _FontSizeToCheck gets _NewFontSize.
         /// </summary>
         private void ChangeFontSizeIfNotEqualTo(Document MyDOC)
         {
@@ -360,7 +359,8 @@ namespace DRAREVEL.RTFDilekce
                 foreach (Paragraph _MyParagraph in MyDOC.Paragraphs)
                 {
                     _CP = MyDOC.BeginUpdateCharacters(_MyParagraph.Range);
-                    _CP.FontSize = _NewFontSize;
+                    if (_CP.FontSize != _FontSizeToCheck)
+                        _CP.FontSize = _NewFontSize;
                     MyDOC.EndUpdateCharacters(_CP);
                 }
             }
@@ -431,6 +431,7 @@ namespace DRAREVEL.RTFDilekce
 
                 ChangeFontSizeIfNotEqualTo(_RichEditDocumentServerForPrint.Document);
                 PrintViaLink(_RichEditDocumentServerForPrint);
+                _RichEditDocumentServerForPrint.Dispose();
             }
 
             // The template server must stay alive until the merge in either branch has finished.
@@ -532,6 +533,8 @@ namespace DRAREVEL.RTFDilekce
             _RichEditDocumentServerForPrint.Document.CalculateDocumentVariable += new CalculateDocumentVariableEventHandler(Document_CalculateKullaniciDocumentVariable);
             _RichEditDocumentServer.MailMerge(_ME_OPT, _RichEditDocumentServerForPrint.Document);
             _RichEditDocumentServerForPrint.Document.CalculateDocumentVariable -= new CalculateDocumentVariableEventHandler(Document_CalculateKullaniciDocumentVariable);
+            _RichEditDocumentServerForPrint.Dispose();
+            _RichEditDocumentServer.Dispose();
 
             if (_DocumentVariables.Keys.Count > 0)
             {

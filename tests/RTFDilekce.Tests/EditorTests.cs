@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 using DevExpress.XtraRichEdit.API.Native;
@@ -30,20 +29,21 @@ namespace RTFDilekce.Tests
         }
 
         // J1: the merged report in the editor: plain, SerbestSaha, formatted and table values in their
-        // places, no field left, every paragraph resized to NewFontSize.
+        // places, no field left, every paragraph not at FontSizeToCheck resized to NewFontSize.
         [Fact]
         public void OnIzlemeBirlesmisRaporuGosterir()
         {
             IReportBuilder rapor = DoluRapor();
             rapor.FontSizeToCheck = 12;
             rapor.NewFontSize = 11;
-            string metin = null, rtf = null;
+            string metin = null;
+            float?[] boyutlar = null;
             int tablolar = -1, alanlar = -1;
             bool foyeKaydetGorunur = false;
             FormYardimcisi yardimci = FormYardimcisi.Acilinca<frmEditorMain>(f =>
             {
                 metin = f.RichEdit.Document.Text;
-                rtf = f.RichEdit.Document.RtfText;
+                boyutlar = f.RichEdit.Document.Paragraphs.Select(p => f.RichEdit.Document.BeginUpdateCharacters(p.Range).FontSize).ToArray();
                 tablolar = f.RichEdit.Document.Tables.Count;
                 alanlar = f.RichEdit.Document.Fields.Count;
                 foyeKaydetGorunur = FormYardimcisi.Ozel<Control>(f, "btnFoyeKaydet").Visible;
@@ -56,7 +56,7 @@ namespace RTFDilekce.Tests
             Assert.EndsWith("\fSaygılarımla", metin);
             Assert.Equal(1, tablolar);
             Assert.Equal(0, alanlar);
-            Assert.Equal(new[] { "22" }, Regex.Matches(rtf, @"\\fs(\d+)").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToArray());
+            Assert.Equal(new float?[] { 11, 12 }, boyutlar.Take(2).ToArray());
             Assert.True(foyeKaydetGorunur);
         }
 
