@@ -21,8 +21,9 @@ namespace RTFDilekce.Tests
             }
         }
 
-        // J11 and the rule behind J7: a case file's report is inserted with the next number, then
-        // updated in place; the number is the highest plus one, or 1 for an empty case file.
+        // The database layer and the case-file numbering: a case file's report is inserted with the
+        // next number, then updated in place; the number is the highest plus one, or 1 for an empty
+        // case file.
         [Fact]
         public void FoyRaporuEklenirSonraGuncellenir()
         {

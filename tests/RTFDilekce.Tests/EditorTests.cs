@@ -28,7 +28,7 @@ namespace RTFDilekce.Tests
             return rapor;
         }
 
-        // J1: the merged report in the editor: plain, SerbestSaha, formatted and table values in their
+        // The merged report in the editor: plain, SerbestSaha, formatted and table values in their
         // places, no field left, every paragraph not at FontSizeToCheck resized to NewFontSize.
         [Fact]
         public void OnIzlemeBirlesmisRaporuGosterir()
@@ -60,7 +60,7 @@ namespace RTFDilekce.Tests
             Assert.True(foyeKaydetGorunur);
         }
 
-        // J3: a previewed report, with a field and the FoyNo footer added from the common-parameters
+        // A previewed report, with a field and the FoyNo footer added from the common-parameters
         // dialog, kept as RTF and shown again: fields, table, bold, sizes, alignment, footer and Turkish
         // letters come back, and Föye Kaydet is not offered.
         [Fact]
@@ -115,7 +115,7 @@ namespace RTFDilekce.Tests
             return FormYardimcisi.Ozel<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gvParametreler");
         }
 
-        // J9: the shown report as UDF: a zip whose content.xml holds the text in CDATA, with content
+        // The shown report as UDF: a zip whose content.xml holds the text in CDATA, with content
         // offsets that point into it, the table as rows and cells, and the page break.
         [Fact]
         public void UdfDosyasiYazilir()
@@ -149,7 +149,7 @@ namespace RTFDilekce.Tests
             Assert.Equal(1, xml.SelectNodes("/template/elements/page-break").Count);
         }
 
-        // J10: the engine warms up without a window and leaves the builder as it was.
+        // The engine warms up without a window and leaves the builder as it was.
         [Fact]
         public void MotorHazirlanir()
         {

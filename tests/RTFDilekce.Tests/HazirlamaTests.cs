@@ -27,9 +27,10 @@ namespace RTFDilekce.Tests
             FormYardimcisi.Cagir(Editor, "gvParametreler_DoubleClick");
         }
 
-        // J6: a template made from the parameter tree (a coded field, two Serbest Saha fields with the
+        // A template made from the parameter tree (a coded field, two Serbest Saha fields with the
         // user's text, a field refused inside another) and saved; the builder then holds its code and
-        // body, and J4 reads back what was inserted. Each parameter of the tree is its own variable.
+        // body, and parameter collection reads back what was inserted. Each parameter of the tree is
+        // its own variable.
         [Fact]
         public void SablonAgactanHazirlanirVeKaydedilir()
         {
@@ -116,7 +117,7 @@ namespace RTFDilekce.Tests
             Assert.Equal("İkinci", rapor.RaporBasligi);
         }
 
-        // J7: Föye Kaydet stores the previewed report in the case file as number 1, and a second
+        // Föye Kaydet stores the previewed report in the case file as number 1, and a second
         // press updates that row instead of adding another.
         [Fact]
         public void FoyeKaydetRaporuDosyayaYazar()

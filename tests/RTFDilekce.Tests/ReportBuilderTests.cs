@@ -10,7 +10,7 @@ namespace RTFDilekce.Tests
 {
     public class ReportBuilderTests
     {
-        // J5: values in and out through IReportBuilder, and the database settings reach DatabaseFactory.
+        // Values in and out through IReportBuilder, and the database settings reach DatabaseFactory.
         [Fact]
         public void DegerlerArayuzdenGirerVeCikar()
         {
@@ -36,7 +36,7 @@ namespace RTFDilekce.Tests
             Assert.Throws<System.ArgumentException>(() => rapor.AddFormattedDocVariable("Borclu", "x"));
         }
     
-        // J4: every variable the template asks for with its first argument; SerbestSaha only with
+        // Every variable the template asks for with its first argument; SerbestSaha only with
         // "-1", and then its text; a field without arguments, as the common-parameters dialog inserts it.
         [Fact]
         public void SablonunDegiskenleriToplanir()

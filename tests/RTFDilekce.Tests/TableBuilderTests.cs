@@ -19,7 +19,7 @@ namespace RTFDilekce.Tests
                 c.Right.LineStyle == TableBorderLineStyle.Single ? "R" : "", c.Bottom.LineStyle == TableBorderLineStyle.Single ? "B" : "");
         }
 
-        // J8: a captioned table with headers, data, "_Toplam" and a merged closing row, then a
+        // A captioned table with headers, data, "_Toplam" and a merged closing row, then a
         // second table without headers, in one document with a paragraph between them.
         [Fact]
         public void TablolarBirBelgedeOlusur()

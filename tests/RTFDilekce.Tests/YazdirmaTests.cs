@@ -20,7 +20,7 @@ namespace RTFDilekce.Tests
             }
         }
 
-        // J2: Preview=false merges and prints without a window to DefaultPrinter, NumberOfCopies
+        // Preview=false merges and prints without a window to DefaultPrinter, NumberOfCopies
         // copies: the CUPS PDF queue writes one PDF holding the merged text on copies x pages pages.
         [Fact]
         public void RaporYaziciyaKopyalariylaGider()
