@@ -11,11 +11,11 @@ namespace DRAREVEL.RTFDilekce
     #pragma warning disable 1591
     public partial class TableBuilder
     {
+        private DevExpress.XtraRichEdit.RichEditDocumentServer DocumentServer;
         /// <summary>
         /// Set after the first table so every later table is preceded by its own paragraph at the
         /// end of the document.
         /// </summary>
-        private DevExpress.XtraRichEdit.RichEditDocumentServer DocumentServer;
         private bool TableAddedBefore;
 
         /// <summary>
@@ -28,7 +28,7 @@ namespace DRAREVEL.RTFDilekce
             Tablo TableDefiniton = NewTableDefiniton as Tablo;
             int TableStartRow = 0;
 
-            (DocumentServer.Document as SubDocument).BeginUpdate();
+            DocumentServer.Document.BeginUpdate();
 
             // From the second table on, an extra paragraph is appended first so the new table
             // begins after the previous one rather than directly at its end.
@@ -66,7 +66,7 @@ namespace DRAREVEL.RTFDilekce
 
             MyTable.EndUpdate();
 
-            (DocumentServer.Document as SubDocument).EndUpdate();
+            DocumentServer.Document.EndUpdate();
 
 
             // Set only after the first table is fully built, so the separating paragraph is
@@ -89,7 +89,7 @@ namespace DRAREVEL.RTFDilekce
 
             TableRow MyCurrentRow;
             CerceveTipleri HucreCerceveTipi;
-            bool FirstTableRowIsToMerge = false;
+            bool UstCizgiIsareti = false;
             string HucreIcerigi = "";
 
             // With zero rows nothing is written. If column headers are also off, the table keeps
@@ -111,7 +111,7 @@ namespace DRAREVEL.RTFDilekce
 
             foreach (TableCell c in MyCurrentRow.Cells)
             {
-                FirstTableRowIsToMerge = false;
+                UstCizgiIsareti = false;
                 // Cells are matched to data and column definitions by their index, so the column
                 // count of the table, Sutunlar and each data row must agree.
                 HucreIcerigi = NewTableDefiniton.TabloVerisi[0][c.Index];
@@ -121,7 +121,7 @@ namespace DRAREVEL.RTFDilekce
                 // applied. For example, "_Toplam" is shown as "Toplam" with a line above it.
                 if (HucreIcerigi.StartsWith("_"))
                 {
-                    FirstTableRowIsToMerge = true;
+                    UstCizgiIsareti = true;
                     HucreIcerigi = HucreIcerigi.Substring(1);
                 }
 
@@ -212,16 +212,16 @@ namespace DRAREVEL.RTFDilekce
                     // Other values are read as bit flags: 1 left, 2 top, 4 right, 8 bottom. For
                     // example, 5 gives left and right lines, and 15 gives all four.
                     default:
-                        c.Borders.Left.LineStyle = ((int)HucreCerceveTipi & 1) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                        c.Borders.Top.LineStyle = ((int)HucreCerceveTipi & 2) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                        c.Borders.Right.LineStyle = ((int)HucreCerceveTipi & 4) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                        c.Borders.Bottom.LineStyle = ((int)HucreCerceveTipi & 8) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                        c.Borders.Left.LineStyle = (HucreCerceveTipi & CerceveTipleri.Sol) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                        c.Borders.Top.LineStyle = (HucreCerceveTipi & CerceveTipleri.Ust) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                        c.Borders.Right.LineStyle = (HucreCerceveTipi & CerceveTipleri.Sag) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                        c.Borders.Bottom.LineStyle = (HucreCerceveTipi & CerceveTipleri.Alt) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
                         break;
                 }
 
                 // The underscore marker is applied after the switch so it overrides the top
                 // setting of every frame type.
-                if (FirstTableRowIsToMerge)
+                if (UstCizgiIsareti)
                 {
                     c.Borders.Top.LineStyle = TableBorderLineStyle.Single;
                 }
@@ -285,10 +285,10 @@ namespace DRAREVEL.RTFDilekce
                                 MyCurrentRow.FirstCell.Borders.Bottom.LineStyle = TableBorderLineStyle.Single;
                                 break;
                             default:
-                                MyCurrentRow.FirstCell.Borders.Left.LineStyle = ((int)HucreCerceveTipi & 1) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                                MyCurrentRow.FirstCell.Borders.Top.LineStyle = ((int)HucreCerceveTipi & 2) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                                MyCurrentRow.FirstCell.Borders.Right.LineStyle = ((int)HucreCerceveTipi & 4) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                                MyCurrentRow.FirstCell.Borders.Bottom.LineStyle = ((int)HucreCerceveTipi & 8) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                MyCurrentRow.FirstCell.Borders.Left.LineStyle = (HucreCerceveTipi & CerceveTipleri.Sol) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                MyCurrentRow.FirstCell.Borders.Top.LineStyle = (HucreCerceveTipi & CerceveTipleri.Ust) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                MyCurrentRow.FirstCell.Borders.Right.LineStyle = (HucreCerceveTipi & CerceveTipleri.Sag) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                MyCurrentRow.FirstCell.Borders.Bottom.LineStyle = (HucreCerceveTipi & CerceveTipleri.Alt) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
                                 break;
                         }
                     }
@@ -298,12 +298,12 @@ namespace DRAREVEL.RTFDilekce
                         // value per column, like the content rows.
                         foreach (TableCell c in MyCurrentRow.Cells)
                         {
-                            FirstTableRowIsToMerge = false;
+                            UstCizgiIsareti = false;
                             HucreIcerigi = NewTableDefiniton.TabloVerisi[satir][c.Index];
 
                             if (HucreIcerigi.StartsWith("_"))
                             {
-                                FirstTableRowIsToMerge = true;
+                                UstCizgiIsareti = true;
                                 HucreIcerigi = HucreIcerigi.Substring(1);
                             }
 
@@ -350,14 +350,14 @@ namespace DRAREVEL.RTFDilekce
                                     c.Borders.Bottom.LineStyle = TableBorderLineStyle.Single;
                                     break;
                                 default:
-                                    c.Borders.Left.LineStyle = ((int)HucreCerceveTipi & 1) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                                    c.Borders.Top.LineStyle = ((int)HucreCerceveTipi & 2) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                                    c.Borders.Right.LineStyle = ((int)HucreCerceveTipi & 4) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                                    c.Borders.Bottom.LineStyle = ((int)HucreCerceveTipi & 8) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                    c.Borders.Left.LineStyle = (HucreCerceveTipi & CerceveTipleri.Sol) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                    c.Borders.Top.LineStyle = (HucreCerceveTipi & CerceveTipleri.Ust) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                    c.Borders.Right.LineStyle = (HucreCerceveTipi & CerceveTipleri.Sag) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                    c.Borders.Bottom.LineStyle = (HucreCerceveTipi & CerceveTipleri.Alt) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
                                     break;
                             }
 
-                            if (FirstTableRowIsToMerge)
+                            if (UstCizgiIsareti)
                             {
                                 c.Borders.Top.LineStyle = TableBorderLineStyle.Single;
                             }
@@ -372,12 +372,12 @@ namespace DRAREVEL.RTFDilekce
                     // not set in this method.
                     foreach (TableCell c in MyCurrentRow.Cells)
                     {
-                        FirstTableRowIsToMerge = false;
+                        UstCizgiIsareti = false;
                         HucreIcerigi = NewTableDefiniton.TabloVerisi[satir][c.Index];
 
                         if (HucreIcerigi.StartsWith("_"))
                         {
-                            FirstTableRowIsToMerge = true;
+                            UstCizgiIsareti = true;
                             HucreIcerigi = HucreIcerigi.Substring(1);
                         }
 
@@ -424,14 +424,14 @@ namespace DRAREVEL.RTFDilekce
                                 c.Borders.Bottom.LineStyle = TableBorderLineStyle.None;
                                 break;
                             default:
-                                c.Borders.Left.LineStyle = ((int)HucreCerceveTipi & 1) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                                c.Borders.Top.LineStyle = ((int)HucreCerceveTipi & 2) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                                c.Borders.Right.LineStyle = ((int)HucreCerceveTipi & 4) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                                c.Borders.Bottom.LineStyle = ((int)HucreCerceveTipi & 8) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                c.Borders.Left.LineStyle = (HucreCerceveTipi & CerceveTipleri.Sol) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                c.Borders.Top.LineStyle = (HucreCerceveTipi & CerceveTipleri.Ust) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                c.Borders.Right.LineStyle = (HucreCerceveTipi & CerceveTipleri.Sag) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                                c.Borders.Bottom.LineStyle = (HucreCerceveTipi & CerceveTipleri.Alt) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
                                 break;
                         }
 
-                        if (FirstTableRowIsToMerge)
+                        if (UstCizgiIsareti)
                         {
                             c.Borders.Top.LineStyle = TableBorderLineStyle.Single;
                         }
@@ -505,10 +505,10 @@ namespace DRAREVEL.RTFDilekce
                     dr.FirstCell.Borders.Bottom.LineStyle = TableBorderLineStyle.Single;
                     break;
                 default:
-                    dr.FirstCell.Borders.Left.LineStyle = ((int)MyWorkCerceveTipi & 1) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                    dr.FirstCell.Borders.Top.LineStyle = ((int)MyWorkCerceveTipi & 2) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                    dr.FirstCell.Borders.Right.LineStyle = ((int)MyWorkCerceveTipi & 4) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                    dr.FirstCell.Borders.Bottom.LineStyle = ((int)MyWorkCerceveTipi & 8) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                    dr.FirstCell.Borders.Left.LineStyle = (MyWorkCerceveTipi & CerceveTipleri.Sol) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                    dr.FirstCell.Borders.Top.LineStyle = (MyWorkCerceveTipi & CerceveTipleri.Ust) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                    dr.FirstCell.Borders.Right.LineStyle = (MyWorkCerceveTipi & CerceveTipleri.Sag) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                    dr.FirstCell.Borders.Bottom.LineStyle = (MyWorkCerceveTipi & CerceveTipleri.Alt) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
                     break;
             }
 
@@ -600,10 +600,10 @@ namespace DRAREVEL.RTFDilekce
                         tc.Borders.Bottom.LineStyle = TableBorderLineStyle.None;
                         break;
                     default:
-                        tc.Borders.Left.LineStyle = ((int)MyWorkCerceveTipi & 1) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                        tc.Borders.Top.LineStyle = ((int)MyWorkCerceveTipi & 2) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                        tc.Borders.Right.LineStyle = ((int)MyWorkCerceveTipi & 4) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
-                        tc.Borders.Bottom.LineStyle = ((int)MyWorkCerceveTipi & 8) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                        tc.Borders.Left.LineStyle = (MyWorkCerceveTipi & CerceveTipleri.Sol) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                        tc.Borders.Top.LineStyle = (MyWorkCerceveTipi & CerceveTipleri.Ust) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                        tc.Borders.Right.LineStyle = (MyWorkCerceveTipi & CerceveTipleri.Sag) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
+                        tc.Borders.Bottom.LineStyle = (MyWorkCerceveTipi & CerceveTipleri.Alt) > 0 ? TableBorderLineStyle.Single : TableBorderLineStyle.None;
                         break;
                 }
             }
