@@ -21,7 +21,7 @@ namespace DRAREVEL.RTFDilekce
             this.grdMain = new DevExpress.XtraGrid.GridControl();
             this.gvParametreler = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.bsParametreler = new System.Windows.Forms.BindingSource(this.components);
-            this.simpleButton1 = new DevExpress.XtraEditors.SimpleButton();
+            this.btnTest = new DevExpress.XtraEditors.SimpleButton();
             ((System.ComponentModel.ISupportInitialize)(this.grdMain)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.gvParametreler)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.bsParametreler)).BeginInit();
@@ -68,23 +68,23 @@ namespace DRAREVEL.RTFDilekce
             this.gvParametreler.Name = "gvParametreler";
             this.gvParametreler.DoubleClick += new System.EventHandler(this.gvParametreler_DoubleClick);
             // 
-            // simpleButton1
+            // btnTest
             // 
-            this.simpleButton1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.simpleButton1.Image = global::DRAREVEL.RTFDilekce.Properties.Resources.add_24;
-            this.simpleButton1.Location = new System.Drawing.Point(12, 313);
-            this.simpleButton1.Name = "simpleButton1";
-            this.simpleButton1.Size = new System.Drawing.Size(71, 29);
-            this.simpleButton1.TabIndex = 3;
-            this.simpleButton1.Text = "Test";
-            this.simpleButton1.Click += new System.EventHandler(this.simpleButton1_Click);
+            this.btnTest.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnTest.Image = global::DRAREVEL.RTFDilekce.Properties.Resources.add_24;
+            this.btnTest.Location = new System.Drawing.Point(12, 313);
+            this.btnTest.Name = "btnTest";
+            this.btnTest.Size = new System.Drawing.Size(71, 29);
+            this.btnTest.TabIndex = 3;
+            this.btnTest.Text = "Test";
+            this.btnTest.Click += new System.EventHandler(this.btnTest_Click);
             // 
             // frmCommonReportParameters
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(449, 354);
-            this.Controls.Add(this.simpleButton1);
+            this.Controls.Add(this.btnTest);
             this.Controls.Add(this.grdMain);
             this.Controls.Add(this.btnEkle);
             this.Controls.Add(this.btnKapat);
@@ -106,6 +106,6 @@ namespace DRAREVEL.RTFDilekce
         private DevExpress.XtraGrid.GridControl grdMain;
         private DevExpress.XtraGrid.Views.Grid.GridView gvParametreler;
         private System.Windows.Forms.BindingSource bsParametreler;
-        private DevExpress.XtraEditors.SimpleButton simpleButton1;
+        private DevExpress.XtraEditors.SimpleButton btnTest;
     }
 }

@@ -87,9 +87,9 @@ namespace DRAREVEL.RTFDilekce
         //----------------------------------------------------------------
         private void AddParameter()
         {
-            // Int32.MinValue is the grid's invalid row handle. The grid uses it when no row is
-            // focused, for example when the list is empty.
-            if (gvParametreler.FocusedRowHandle == System.Int32.MinValue)
+            // The grid uses its invalid row handle when no row is focused, for example when the list
+            // is empty.
+            if (gvParametreler.FocusedRowHandle == DevExpress.XtraGrid.GridControl.InvalidRowHandle)
             {
                 MessageBox.Show("Lütfen önce geçerli bir parametre seçiniz.");
                 return;
@@ -189,7 +189,7 @@ namespace DRAREVEL.RTFDilekce
         }
 
         //----------------------------------------------------------------
-        private void simpleButton1_Click(object sender, EventArgs e)
+        private void btnTest_Click(object sender, EventArgs e)
         {
         }
     }
