@@ -56,9 +56,9 @@ namespace DRAREVEL.RTFDilekce
             CreateStyles();
             // Elements must be built before the CDATA is made; building them is what appends the
             // text to sbContent and advances indexCounter.
-            CreateElements2();
-            // The CDATA text is built only after CreateElements2 has filled sbContent, because
-            // every content element's startOffset and length point into this one string.
+            CreateElementsWithTables();
+            // The CDATA text is built only after CreateElementsWithTables has filled sbContent,
+            // because every content element's startOffset and length point into this one string.
             XmlCDataSection cdataContent = xmlDoc.CreateCDataSection(sbContent.ToString());
             contentNode.AppendChild(cdataContent);
             // The zip is written last, so it holds the complete document with properties, styles,
@@ -165,7 +165,7 @@ namespace DRAREVEL.RTFDilekce
         }
 
         private int indexCounter;
-        private void CreateElements2()
+        private void CreateElementsWithTables()
         {
             XmlNode xmlElementsNode = this.xmlDoc.CreateElement("elements");
             XmlNode xmlTempNode = null;
@@ -207,10 +207,10 @@ namespace DRAREVEL.RTFDilekce
 
         /// <summary>
         /// Builds one table, recursing into any tables nested inside its cells, and returns it
-        /// under a "dummy" wrapper; LastParagraphValue receives the first paragraph after the
+        /// under a "dummy" wrapper; NextParagraphIndex receives the first paragraph after the
         /// table.
         /// </summary>
-        private XmlNode TabloEkle(int TabloIndeksi, bool NestedTable, out ParagraphIndex LastParagraphValue)
+        private XmlNode TabloEkle(int TabloIndeksi, bool NestedTable, out ParagraphIndex NextParagraphIndex)
         {
             XmlNode xmlDummyNode = this.xmlDoc.CreateElement("dummy");
             XmlNode tableElement = this.xmlDoc.CreateElement("table");
@@ -275,7 +275,7 @@ namespace DRAREVEL.RTFDilekce
             }
             // One past the table's last paragraph, so the caller's loop moves on to the first
             // paragraph after the table.
-            LastParagraphValue = curTable.EndParagraphIndex + 1;
+            NextParagraphIndex = curTable.EndParagraphIndex + 1;
             xmlDummyNode.AppendChild(tableElement);
             return xmlDummyNode;
         }
@@ -725,7 +725,7 @@ namespace DRAREVEL.RTFDilekce
         private decimal TwipsToPoints(int twips)
         {
             //1 twips = 1/20 points
-            return decimal.Round((decimal)twips * 0.05M, 3);
+            return decimal.Round(twips * 0.05M, 3);
 
         }
 
