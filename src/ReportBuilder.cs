@@ -105,7 +105,7 @@ namespace DRAREVEL.RTFDilekce
                 // Only 1 selects SQL Server; any other value falls back to Access. The choice is
                 // written to the static DatabaseFactory, so it applies to every instance, not just
                 // this one.
-                if (value == 1)
+                if (value == (int)VeritabaniTipleri.MSSQLServer)
                 {
                     /* USE SQL SERVER */
                     DatabaseFactory.VeritabaniTipi = VeritabaniTipleri.MSSQLServer;
