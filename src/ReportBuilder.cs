@@ -456,7 +456,7 @@ namespace DRAREVEL.RTFDilekce
         /// </summary>
         void IReportBuilder.AssignValues(int pDBType, int pFoyKodu, int pRaporKodu, string pRaporBasligi, string pDefaultPrinter, int pNumberOfCopies, string pKullaniciAdi, bool pPreview, bool pKayitliRaporGoster)
         {
-            IReportBuilder _Interface = (IReportBuilder)this;
+            IReportBuilder _Interface = this;
             _Interface.DBType = pDBType;
             _Interface.FoyKodu = pFoyKodu;
             _Interface.RaporKodu = pRaporKodu;
